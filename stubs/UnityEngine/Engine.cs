@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static string loadedLevel = "";
 		public static int frameCount;
 
+		/// <summary>While set, new objects and components wait for the level's Awakes.</summary>
+		public static bool building { get { return s_building; } set { s_building = value; } }
 		public static IEnumerable<GameObject> objects { get { return s_objects.ToArray(); } }
 
 		/// <summary>Forgets everything: objects, assets, time, input and saved values.</summary>

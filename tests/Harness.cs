@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the game in the host as a user would: taps where show says.</summary>
+public class Game
+{
+	public readonly Player player;
+	public readonly List<string> log = new List<string>();
+
+	public Game(string prefsFile = null) { player = new Player(log.Add, prefsFile); }
+
+	public string level { get { return Engine.loadedLevel; } }
+	public string show { get { return player.Show(); } }
+	public void Wait(float s) { player.Wait(s); }
+	public void Tap(string name, string kind = "tap") { Vector2 p = player.Where(name, kind); player.Tap(p.x, p.y); }
+	/// <summary>Taps a point of a dialog's image, given as fractions of its width and height.</summary>
+	public void TapIn(string name, float fx, float fy)
+	{
+		Vector2 c = player.Where(name, "gui");
+		Rect r = Rect(name);
+		player.Tap(r.x + r.width * fx, r.y + r.height * fy);
+	}
+	public Rect Rect(string name)
+	{
+		foreach (GameObject go in Engine.objects)
+			if (go.name == name && go.activeInHierarchy && go.GetComponent<GUITexture>() != null && go.GetComponent<GUITexture>().enabled)
+				return go.GetComponent<GUITexture>().screenRect;
+		throw new System.Exception(name + " not shown:\n" + show);
+	}
+
+	/// <summary>From the intro through the name entry to the main menu.</summary>
+	public static Game AtMenu(bool bought = false)
+	{
+		Game g = new Game();
+		g.Wait(1.2f);
+		g.player.Tap(160, 240);
+		g.player.Type("Kim");
+		g.Tap("btn_ok", "gui");
+		Assert.Equal("mainmenu", g.level);
+		g.Wait(0.1f);
+		if (bought)
+		{
+			g.Tap("icon_divide");
+			g.TapIn("dlg", 0.28f, 0.22f);	// yes
+			g.Wait(0.1f);
+		}
+		return g;
+	}
+
+	public void Open(string icon)
+	{
+		Tap(icon);
+		Wait(1.6f);
+	}
+}
