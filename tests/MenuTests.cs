@@ -1,0 +1,192 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	[Fact]
+	public void Intro_goes_to_name_entry_until_a_name_is_saved()
+	{
+		Game g = new Game();
+		Assert.Contains("mat  touch_text", g.show);
+		g.Wait(1.35f);	// the touch text blinks off
+		Assert.DoesNotContain("mat  touch_text", g.show);
+		g.player.Tap(160, 240);
+		Assert.Equal("playername", g.level);
+
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, "000=Kim\n");
+		g = new Game(file);
+		g.Wait(1.2f);
+		g.player.Tap(160, 240);
+		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void Name_entry_saves_the_name_and_opens_the_menu()
+	{
+		Game g = Game.AtMenu();
+		Assert.Equal("Kim", PlayerPrefs.GetString("000"));
+		Assert.Equal("Kim", Object.FindObjectOfType(typeof(CPManager)) is CPManager c ? c.m_szPlayerName : null);
+	}
+
+	[Theory]
+	[InlineData("icon_up", "game_up")]
+	[InlineData("icon_divide", "game_divide")]
+	[InlineData("icon_push", "game_push")]
+	[InlineData("icon_block", "game_block")]
+	[InlineData("icon_cross", "game_cross")]
+	[InlineData("icon_option", "option")]
+	[InlineData("icon_help", "help")]
+	[InlineData("icon_score", "score")]
+	public void Each_icon_opens_its_level_after_the_loading_animation(string icon, string level)
+	{
+		Game g = Game.AtMenu(bought: true);
+		g.Tap(icon);
+		g.Wait(0.3f);
+		Assert.Contains("gui  spot", g.show);
+		Assert.Equal("mainmenu", g.level);
+		g.Wait(1.3f);
+		Assert.Equal(level, g.level);
+	}
+
+	[Fact]
+	public void The_free_version_locks_all_games_but_PUSH()
+	{
+		Game g = Game.AtMenu();
+		Assert.Contains("mat  icon_up Materials/icons/iconup_none", g.show);
+		g.Tap("icon_up");
+		Assert.Contains("gui  dlg 2DImages/dialog/dlg_purchase", g.show);
+		g.TapIn("dlg", 0.71f, 0.22f);	// no
+		g.Open("icon_push");
+		Assert.Equal("game_push", g.level);
+	}
+
+	[Fact]
+	public void Purchase_dialog_yes_buys_and_no_closes_it()
+	{
+		Game g = Game.AtMenu();
+		g.Tap("icon_cross");
+		g.TapIn("dlg", 0.71f, 0.22f);	// no
+		Assert.DoesNotContain("dlg_purchase", g.show);
+		Assert.Contains("NO", g.log);
+		g.Tap("icon_cross");
+		g.TapIn("dlg", 0.28f, 0.22f);	// yes
+		g.Wait(0.1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("fre"));
+		Assert.Contains("mat  icon_cross Materials/icons/iconcross\n", g.show);
+		g.Open("icon_cross");
+		Assert.Equal("game_cross", g.level);
+	}
+
+	[Fact]
+	public void Exit_dialog_cancel_closes_it_and_exit_quits()
+	{
+		Game g = Game.AtMenu();
+		g.Tap("icon_exit");
+		g.Tap("button-r");
+		g.Wait(0.1f);
+		Assert.DoesNotContain("button-r", g.show);
+		Assert.False(Engine.quit);
+		g.Tap("icon_exit");
+		g.Tap("button-l");
+		Assert.True(Engine.quit);
+	}
+
+	[Fact]
+	public void Connect_fail_dialog_reports_yes_and_no_to_the_menu()
+	{
+		Game g = Game.AtMenu();
+		foreach (float x in new[] { 0.28f, 0.71f })
+		{
+			GameObject dlg = (GameObject)Object.Instantiate(Resources.Load("Prefabs/common/dlg_connectfail"), Vector3.zero, Quaternion.identity);
+			dlg.SendMessage("sset_main", GameObject.Find("MainMenuManager"));
+			g.Wait(0.04f);
+			g.TapIn("dlg", x, 0.22f);
+			Assert.True(dlg == null);
+		}
+		Assert.Contains("YES", g.log);
+		Assert.Contains("NO", g.log);
+	}
+
+	[Fact]
+	public void Options_save_sound_and_vibration()
+	{
+		Game g = Game.AtMenu();
+		g.Open("icon_option");
+		CPManager core = (CPManager)Object.FindObjectOfType(typeof(CPManager));
+		g.Tap("sound");
+		Assert.True(core.m_bEnableSound);	// at once
+		g.Tap("vib");
+		Assert.Equal(1, Handheld.vibrations);
+		Assert.Contains("mat  vib Materials/option/vib2", g.show);
+		g.Tap("btn");
+		Assert.Equal(11, PlayerPrefs.GetInt("001"));
+		Assert.True(core.m_bEnableVib);
+		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void Help_scrolls_within_its_limits_and_goes_back()
+	{
+		Game g = Game.AtMenu();
+		g.Open("icon_help");
+		Transform help = GameObject.Find("help").transform;
+		Vector2 p = g.player.Where("texttouch");
+		g.player.Down(p.x, p.y);
+		g.player.Move(p.x, p.y + 50);
+		Assert.Equal(0.5f, help.position.y, 3);
+		Assert.Contains("gui  scroll", g.show);
+		g.player.Move(p.x, p.y + 400);
+		Assert.Equal(1.5f, help.position.y, 3);
+		g.player.Move(p.x, p.y - 400);
+		Assert.Equal(0, help.position.y, 3);
+		g.player.Up(p.x, p.y);
+		Assert.DoesNotContain("gui  scroll", g.show);
+		g.Tap("backbtn");
+		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void Ranking_shows_names_scores_and_my_rank_and_cycles_games()
+	{
+		Game g = Game.AtMenu();
+		PlayerPrefs.SetInt("1rs0", 500); PlayerPrefs.SetString("1rn0", "Lee");
+		PlayerPrefs.SetInt("1rs1", 300); PlayerPrefs.SetString("1rn1", "Kim");
+		PlayerPrefs.SetInt("1rsm", 300);
+		g.Open("icon_score");
+		g.Wait(2);
+		string s = g.show;
+		Assert.Contains("text name0 \"Lee\"", s);
+		Assert.Contains("text name1 \"Kim\"", s);
+		Assert.DoesNotContain("text name2", s);
+		Assert.Contains("gui  myrank1 2DImages/number/ranknum2", s);
+		Assert.Contains("2DImages/number/scorenum5", s);
+		Assert.Contains("gui  icon 2DImages/icons/iconup", s);
+		g.Tap("arrow_r", "gui");
+		g.Wait(2);
+		Assert.Contains("gui  icon 2DImages/icons/iconblock", g.show);
+		Assert.DoesNotContain("text name0", g.show);
+		g.Tap("arrow_l", "gui");
+		g.Wait(2);
+		Assert.Contains("gui  icon 2DImages/icons/iconup", g.show);
+		g.Tap("arrow_l", "gui");
+		g.Wait(2);
+		Assert.Contains("gui  icon 2DImages/icons/iconpush", g.show);
+		g.Tap("backbtn", "gui");
+		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void BLOCK_lays_out_its_level()
+	{
+		Game g = Game.AtMenu(bought: true);
+		g.Open("icon_block");
+		g.Wait(0.1f);
+		string s = g.show;
+		Assert.Contains("gui  bg 2DImages/map4/bg (0, 0, 480x320)", s);
+		Assert.Contains("gui  windmark 2DImages/map4/windmark (21, 293, 30x20)", s);
+		Assert.Contains("gui  blockscore1 2DImages/map4/blockscore1 (320, 0, 80x40)", s);
+		Assert.Null(GameObject.Find("G4PlaceObjects"));
+	}
+}
