@@ -10,6 +10,7 @@ public static class Program
 		string prefs = null;
 		for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--prefs") prefs = args[i + 1];
 		Player player = new Player(Console.WriteLine, prefs);
+		UnityEngine.Random.seed = Environment.TickCount;
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{

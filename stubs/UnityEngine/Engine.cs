@@ -42,6 +42,7 @@ namespace UnityEngine
 			Application.platform = RuntimePlatform.Android;
 			GUI.matrix = Matrix4x4.identity; GUI.color = Color.white; GUI.contentColor = Color.white;
 			Handheld.vibrations = 0;
+			Random.seed = 1;
 		}
 
 		internal static void Log(string line) { if (logger != null) logger(line); }

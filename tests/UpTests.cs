@@ -1,0 +1,125 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class UpTests
+{
+	static Game Start()
+	{
+		Game g = Game.AtMenu(bought: true);
+		g.Open("icon_up");
+		Assert.Equal("game_up", g.level);
+		g.Wait(4);	// the ready-start animation
+		Assert.DoesNotContain("letter", g.show);
+		return g;
+	}
+
+	static GameObject Ball() { return GameObject.Find("ball"); }
+	static GameObject[] Circles() { return GameObject.FindGameObjectsWithTag("EnemyBody"); }
+	static GameObject Holding()
+	{
+		Vector3 b = Ball().transform.position;
+		return Circles().OrderBy(c => (c.transform.position - b).magnitude).First();
+	}
+	static GameObject Next()
+	{
+		float y = Ball().transform.position.y;
+		return Circles().Where(c => c.transform.position.y > y + 0.5f).OrderBy(c => c.transform.position.y).First();
+	}
+
+	/// <summary>Waits until the next circle is right above the ball (or far from it), then taps the ball's circle.</summary>
+	static void Jump(Game g, bool aligned)
+	{
+		float prev = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			float dx = Mathf.Abs(Next().transform.position.x - Ball().transform.position.x);
+			if (aligned ? dx < 0.12f : dx > 0.8f && dx > prev) break;	// a miss: far and drawing apart
+			prev = dx;
+			g.player.Frame();
+		}
+		Vector3 p = Camera.main.WorldToScreenPoint(Holding().transform.position);
+		g.player.Tap(p.x, p.y);
+	}
+
+	/// <summary>Jumps when the next circle is far until the ball falls out.</summary>
+	static void Lose(Game g)
+	{
+		for (int i = 0; i < 10 && !g.show.Contains("ani_gameover"); i++)
+		{
+			Jump(g, false);
+			g.Wait(2);
+		}
+	}
+
+	[Fact]
+	public void A_catch_scores_and_a_miss_ends_in_the_score_dialog_and_the_ranking()
+	{
+		Game g = Start();
+		Jump(g, true);
+		g.Wait(1.5f);
+		Assert.Contains("gui  num0 2DImages/number/num0 (290", g.show);
+		Assert.Contains("gui  num2 2DImages/number/num1", g.show);
+		Lose(g);
+		Assert.Contains("mat  ani_gameover(Clone) Materials/common/gameover", g.show);
+		g.Wait(5);
+		Assert.Contains("gui  dlg 2DImages/dialog/dlg_gamescore", g.show);
+		g.Wait(1);
+		g.TapIn("dlg", 0.5f, 0.12f);	// main menu
+		g.Wait(1);
+		Assert.Equal("mainmenu", g.level);
+		Assert.Equal(100, PlayerPrefs.GetInt("1rs0"));
+		Assert.Equal("Kim", PlayerPrefs.GetString("1rn0"));
+		g.Open("icon_score");
+		g.Wait(2);
+		Assert.Contains("text name0 \"Kim\"", g.show);
+	}
+
+	[Fact]
+	public void Pause_dialog_resumes_goes_to_the_menu_or_exits()
+	{
+		Game g = Start();
+		Transform circle = Next().transform;
+		g.Tap("pause_btn");
+		g.Wait(1);
+		Assert.Contains("gui  dlg 2DImages/dialog/dlg_pause", g.show);
+		float x = circle.position.x;
+		g.Wait(0.5f);
+		Assert.Equal(x, circle.position.x);	// paused
+		g.TapIn("dlg", 0.5f, 0.45f);	// resume
+		g.Wait(1.5f);
+		Assert.DoesNotContain("dlg_pause", g.show);
+		Assert.NotEqual(x, circle.position.x);
+
+		g.player.Key(KeyCode.Escape);
+		g.Wait(1);
+		g.TapIn("dlg", 0.5f, 0.12f);	// exit
+		Assert.DoesNotContain("dlg_pause", g.show);
+		g.Tap("button-r");	// cancel
+		Assert.Contains("gui  dlg 2DImages/dialog/dlg_pause", g.show);
+		g.TapIn("dlg", 0.5f, 0.12f);
+		g.Tap("button-l");	// exit
+		Assert.True(Engine.quit);
+
+		g = Start();
+		g.Tap("pause_btn");
+		g.Wait(1);
+		g.TapIn("dlg", 0.5f, 0.28f);	// main menu
+		g.Wait(1.5f);
+		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void Score_dialog_plays_again()
+	{
+		Game g = Start();
+		Lose(g);
+		g.Wait(5);
+		Assert.Contains("gui  dlg 2DImages/dialog/dlg_gamescore", g.show);
+		Assert.Contains("gui  icon 2DImages/icons/iconup", g.show);
+		g.TapIn("dlg", 0.5f, 0.32f);	// play again
+		g.Wait(1.5f);
+		Assert.Equal("game_up", g.level);
+		Assert.Contains("letter", g.show);
+	}
+}
