@@ -180,6 +180,7 @@ namespace UnityEngine
 			body.transform.position = body.transform.position + move;
 			Vector3 v = body.m_velocity;
 			if (v[best] * push < 0) v[best] = 0;
+			if (best == 1 && push > 0) v.x = 0;	// resting on it: it stops there
 			body.m_velocity = v;
 		}
 
