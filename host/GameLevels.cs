@@ -30,6 +30,7 @@ public static partial class Levels
 		Block("trapezoid", 1, new Vector3(1.4f, 0.5f, 1), true);
 		Block("square", 2, new Vector3(0.9f, 0.9f, 0.9f), false);
 		Block("recth", 3, new Vector3(1.8f, 0.4f, 1), true);
+		for (int n = 1; n <= 3; n++) Enemy(n);
 		for (int n = 1; n <= 3; n++)
 		{
 			go = Obj("wind" + n, Vector3.zero);
@@ -39,6 +40,18 @@ public static partial class Levels
 			wind.m_imgFlag = Texs("2DImages/map3/wind" + n + "_", 4);
 			Prefab("Prefabs/Game3/wind" + n, go);
 		}
+	}
+
+	// An enemy of CROSS: 1 goes left and right, 2 turns, 3 goes up and down.
+	static void Enemy(int type)
+	{
+		GameObject go = Box("enemy" + type, null, Vector3.zero, new Vector3(1, 1, 1));
+		go.tag = "EnemyBody";
+		G5EnemyCtrl e = go.AddComponent<G5EnemyCtrl>();
+		e.m_type = type;
+		e.m_objChild = Obj("mesh", Vector3.zero, go.transform);
+		e.m_objChild.AddComponent<MeshRenderer>();
+		Prefab("Prefabs/Game5/enemy" + type, go);
 	}
 
 	// A block of PUSH: its origin at its bottom left, or at its centre when it is turned (the square).
@@ -188,5 +201,57 @@ public static partial class Levels
 
 		ReadyStart(mgr, false);
 	}
-	static void GameCross() { Debug.LogError("no level game_cross"); }
+	// ---- CROSS, in landscape: the piece jumps from ground to ground, 10 apart ----
+	static void GameCross()
+	{
+		Cam(8);
+		GameObject mgr = Obj("G5Manager", Vector3.zero);
+		G5Manager m = mgr.AddComponent<G5Manager>();
+		m.m_prefabEffects = Effects("eff_touch");
+		m.m_audioEff = Snds("Sounds/Game5/EFF", 3);
+
+		GameObject piece = Box("player", null, new Vector3(-6, -5, 0), new Vector3(1, 1, 1));
+		piece.tag = "Player";
+		piece.transform.eulerAngles = new Vector3(270, 0, 0);
+		Body(piece, false, RigidbodyConstraints.FreezePositionZ);
+		G5PlayerCtrl p = piece.AddComponent<G5PlayerCtrl>();
+		p.m_manager = mgr;
+		p.m_sprite = Obj("sprite", new Vector3(-6, -5, -0.1f), piece.transform);
+		p.m_sprite.AddComponent<MeshRenderer>();
+		p.m_objBar = Box("bar", "Materials/map5/bar", new Vector3(-6, -5.6f, -0.2f), new Vector3(1.6f, 0.2f, 0.1f));
+		p.m_objBar.GetComponent<Collider>().enabled = false;
+		p.m_prefCrash = (GameObject)Resources.Load("Prefabs/common/eff_crash");
+		p.m_prefCrash2 = (GameObject)Resources.Load("Prefabs/common/eff_cloud");
+		p.m_prefDead = (GameObject)Resources.Load("Prefabs/common/eff_water");
+		m.m_objPlayer = piece;
+
+		Transform map = m.m_trsMap = Obj("map", Vector3.zero).transform;
+		Transform limit = Obj("ground_limit", new Vector3(-16, -6, 0)).transform, gen = Obj("ground_gen", new Vector3(14, -6, 0)).transform;
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject ground = Box("ground_gray" + (i + 1), null, new Vector3(-6 + 10 * i, -6, 0), new Vector3(4, 1, 1), map);
+			ground.tag = "Buffer";
+			G5GroundCtrl gc = ground.AddComponent<G5GroundCtrl>();
+			gc.m_transLimit = limit;
+			gc.m_transGen = gen;
+			gc.m_objGround = Obj("mesh", ground.transform.position, ground.transform);
+			gc.m_objGround.AddComponent<MeshRenderer>();
+			gc.m_bFirst = i == 0;
+		}
+		G5EnemyGenerate eg = Obj("enemy_gen", new Vector3(-1, 0.8f, 0), map).AddComponent<G5EnemyGenerate>();
+		eg.m_manager = mgr;
+		eg.m_prefabEnemy = new GameObject[] { (GameObject)Resources.Load("Prefabs/Game5/enemy1"), (GameObject)Resources.Load("Prefabs/Game5/enemy2"), (GameObject)Resources.Load("Prefabs/Game5/enemy3") };
+		eg.m_transLimit = Obj("enemy_limit", new Vector3(-16, 0.8f, 0)).transform;
+		eg.m_transGen = Obj("enemy_gen_point", new Vector3(19, 0.8f, 0)).transform;
+		Box("wall_under1", null, new Vector3(0, -8, 0), new Vector3(60, 0.5f, 2), null, true);
+		Box("wall_under", null, new Vector3(0, -9.5f, 0), new Vector3(60, 0.5f, 2), null, true);
+
+		G5PlaceObjects place = Obj("G5PlaceObjects", Vector3.zero).AddComponent<G5PlaceObjects>();
+		place.m_guiBg = m.m_guiBg = new GUITexture[] { Gui("bg0", "2DImages/map5/bg0", 0, 0, 480, 320), Gui("bg1", "2DImages/map5/bg1", 0, 0, 480, 320), Gui("bg2", "2DImages/map5/bg2", 0, 0, 480, 320) };
+		place.m_guiWave = m.m_guiWave = new GUITexture[] { Gui("wave0", "2DImages/map5/wave", 0, 0, 480, 60), Gui("wave1", "2DImages/map5/wave", 0, 0, 480, 60) };
+		place.m_guiScore = Gui("scoreframe", "2DImages/map5/scoreframe", 0, 0, 120, 40);
+
+		Box("pause_btn", "Materials/common/pause", new Vector3(11, 7, -1), new Vector3(1.2f, 1.2f, 0.1f));
+		ReadyStart(mgr, true);
+	}
 }
