@@ -23,6 +23,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Saved_options_and_purchase_are_read_at_start()
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, "000=Kim\n001#10\nfre#1\n");
+		Game g = new Game(file);
+		CPManager core = (CPManager)Object.FindObjectOfType(typeof(CPManager));
+		Assert.True(core.m_bEnableSound);
+		Assert.False(core.m_bEnableVib);
+		Assert.False(core.m_gameFree);
+		g.Wait(1.2f);
+		g.player.Tap(160, 240);
+		g.Wait(0.1f);
+		Assert.Contains("mat  icon_up Materials/icons/iconup\n", g.show);
+		Assert.Contains(core.GetComponent<AudioSource>().played, c => c.name == "Sounds/MAINBG");
+	}
+
+	[Fact]
 	public void Name_entry_saves_the_name_and_opens_the_menu()
 	{
 		Game g = Game.AtMenu();

@@ -56,6 +56,8 @@ public class UpTests
 	public void A_catch_scores_and_a_miss_ends_in_the_score_dialog_and_the_ranking()
 	{
 		Game g = Start();
+		PlayerPrefs.SetInt("1rs0", 500); PlayerPrefs.SetString("1rn0", "Lee");
+		PlayerPrefs.SetInt("1rs1", 50); PlayerPrefs.SetString("1rn1", "Park");
 		Jump(g, true);
 		g.Wait(1.5f);
 		Assert.Contains("gui  num0 2DImages/number/num0 (290", g.show);
@@ -68,11 +70,13 @@ public class UpTests
 		g.TapIn("dlg", 0.5f, 0.12f);	// main menu
 		g.Wait(1);
 		Assert.Equal("mainmenu", g.level);
-		Assert.Equal(100, PlayerPrefs.GetInt("1rs0"));
-		Assert.Equal("Kim", PlayerPrefs.GetString("1rn0"));
+		// the score goes in between, and the lower one moves down
+		Assert.Equal(new[] { 500, 100, 50 }, new[] { PlayerPrefs.GetInt("1rs0"), PlayerPrefs.GetInt("1rs1"), PlayerPrefs.GetInt("1rs2") });
+		Assert.Equal("Lee Kim Park", PlayerPrefs.GetString("1rn0") + " " + PlayerPrefs.GetString("1rn1") + " " + PlayerPrefs.GetString("1rn2"));
 		g.Open("icon_score");
 		g.Wait(2);
-		Assert.Contains("text name0 \"Kim\"", g.show);
+		Assert.Contains("text name1 \"Kim\"", g.show);
+		Assert.Contains("gui  myrank1 2DImages/number/ranknum2", g.show);
 	}
 
 	[Fact]

@@ -362,7 +362,7 @@ public class G2Manager : MonoBehaviour
         m_pBall = obj.GetComponent<G2BallCtrl>();
         m_pBall.set_color(color);
         m_steptime = m_curtime;
-        m_limit_time = 2 + rnd;
+        m_limit_time = (2 + rnd) * Mathf.Pow(0.95f, m_game_level);
     }
 
     public void sset_score()
