@@ -149,6 +149,7 @@ public static partial class Levels
 		PauseButton(new Vector3(2.8f, 3.6f, -1));
 		ReadyStart(mgr, false);
 	}
+
 	// ---- PUSH ----
 	static void GamePush()
 	{

@@ -165,18 +165,14 @@ public static partial class Levels
 		Audio(go, "Sounds/BUTTON");
 		PurchaseDlgCtrl purchase = go.AddComponent<PurchaseDlgCtrl>();
 		purchase.m_guiDlg = Gui("dlg", "2DImages/dialog/dlg_purchase", 0, 0, 280, 180, go.transform);
-		purchase.m_guiButtons = new GUITexture[] {
-			Gui("yes", "2DImages/dialog/purchase_yes", 30, 20, 100, 40, go.transform, false),
-			Gui("no", "2DImages/dialog/purchase_no", 150, 20, 100, 40, go.transform, false) };
+		purchase.m_guiButtons = YesNo("purchase", go.transform);
 		Prefab("Prefabs/common/dlg_purchase", go);
 
 		go = Obj("dlg_connectfail", Vector3.zero);
 		Audio(go, "Sounds/BUTTON");
 		ConnectFailDlgCtrl fail = go.AddComponent<ConnectFailDlgCtrl>();
 		fail.m_guiDlg = Gui("dlg", "2DImages/dialog/dlg_connectfail", 0, 0, 280, 180, go.transform);
-		fail.m_guiButtons = new GUITexture[] {
-			Gui("yes", "2DImages/dialog/connectfail_yes", 30, 20, 100, 40, go.transform, false),
-			Gui("no", "2DImages/dialog/connectfail_no", 150, 20, 100, 40, go.transform, false) };
+		fail.m_guiButtons = YesNo("connectfail", go.transform);
 		Prefab("Prefabs/common/dlg_connectfail", go);
 
 		go = Obj("ani_loading", Vector3.zero);
@@ -199,6 +195,14 @@ public static partial class Levels
 		Prefab("Prefabs/Game3/push_dust", Effect("push_dust", 1, "2DImages/effect/push_dust", 3));
 		RegisterGamePrefabs();
 		Engine.building = false;
+	}
+
+	// The pressed images of a dialog's yes and no, placed in its 320-wide image.
+	static GUITexture[] YesNo(string dialog, Transform parent)
+	{
+		return new GUITexture[] {
+			Gui("yes", "2DImages/dialog/" + dialog + "_yes", 30, 20, 100, 40, parent, false),
+			Gui("no", "2DImages/dialog/" + dialog + "_no", 150, 20, 100, 40, parent, false) };
 	}
 
 	static GameObject Effect(string name, int type, string frames, int count)
