@@ -36,7 +36,6 @@ public static partial class Levels
 			go = Obj("wind" + n, Vector3.zero);
 			go.AddComponent<GUITexture>();
 			G3WindCtrl wind = go.AddComponent<G3WindCtrl>();
-			wind.m_nWind = n;
 			wind.m_imgFlag = Texs("2DImages/map3/wind" + n + "_", 4);
 			Prefab("Prefabs/Game3/wind" + n, go);
 		}

@@ -83,7 +83,7 @@ public class Player
 		}
 		foreach (GUI.Draw d in GUI.draws)
 			sb.AppendFormat("draw {0} {1}\n", d.image != null ? d.image.name : "", d.position);
-		if (GUI.lastTextField != null && Engine.loadedLevel == "playername")
+		if (GUI.lastTextField != null)
 			sb.AppendFormat("field \"{0}\"\n", GUI.lastTextField);
 		return sb.ToString().TrimEnd('\n');
 	}

@@ -1,8 +1,8 @@
 /*
- * The wind of PUSH, shown as the anemometer's flag. It sits on the prefabs wind1 to wind3 (its
- * strength m_nWind). wind_load places the flag at the manager's wind mark and runs its frames up
- * from the first or down from the last; when they have run, it lets the manager start the wind
- * (EnableNextWind). wind_start turns the flag to the side the wind blows to; wind_unload takes it
+ * The wind of PUSH, shown as the anemometer's flag. It sits on the prefabs wind1 to wind3, one for
+ * each strength of the wind. wind_load places the flag at the manager's wind mark and runs its
+ * frames up from the first or down from the last; when they have run, it lets the manager start
+ * the wind (EnableNextWind). wind_start turns the flag to the side the wind blows to; wind_unload takes it
  * away when another wind replaces it.
  */
 using UnityEngine;
@@ -14,7 +14,6 @@ public class G3WindCtrl : MonoBehaviour
 	byte		STATE_LOAD = 1;
 	byte		STATE_BLOW = 2;
 
-	public int			m_nWind = 1;			// strength
 	public Texture2D[]	m_imgFlag;			// frames of the flag
 	public float		m_limitTime = 0.1f;		// time of a frame
 

@@ -107,7 +107,7 @@ namespace UnityEngine
 		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip started, in order, for the host to show.</summary>
-		public List<AudioClip> played = new List<AudioClip>();
+		[System.NonSerialized] public List<AudioClip> played = new List<AudioClip>();
 		public void Play() { if (clip != null) { isPlaying = true; played.Add(clip); } }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
@@ -134,7 +134,7 @@ namespace UnityEngine
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static Color color = Color.white;
 		public static Color contentColor = Color.white;
-		/// <summary>The text field's content that OnGUI last returned.</summary>
+		/// <summary>The text field's content that OnGUI returned this frame, if it drew one.</summary>
 		public static string lastTextField;
 
 		public static void DrawTexture(Rect position, Texture image)

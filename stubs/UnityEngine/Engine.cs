@@ -106,6 +106,7 @@ namespace UnityEngine
 			RunPhase("Update");
 			RunPhase("LateUpdate");
 			GUI.s_draws.Clear();
+			GUI.lastTextField = null;
 			RunPhase("OnGUI");
 			EndFrame();
 			Input.EndFrame();
