@@ -94,9 +94,9 @@ public class Player
 		return new Rect(lo.x, lo.y, hi.x - lo.x, hi.y - lo.y);
 	}
 
-	/// <summary>The centre of the rectangle that show gives for an object (its first line of the
-	/// kind tap, gui or text), as a user would read it off the screen.</summary>
-	public Vector2 Where(string name, string kind = "tap")
+	/// <summary>The rectangle that show gives for an object (its first line of the kind tap, gui or
+	/// text), as a user would read it off the screen.</summary>
+	public Rect Find(string name, string kind = "tap")
 	{
 		foreach (string line in Show().Split('\n'))
 		{
@@ -104,9 +104,15 @@ public class Player
 			if (p.Length < 3 || p[0] != kind || p[1] != name) continue;
 			string rect = line.Substring(line.LastIndexOf('(') + 1).TrimEnd(')');
 			string[] n = rect.Replace("x", ",").Split(',');
-			float x = Num(n[0]), y = Num(n[1]), wd = Num(n[2]), ht = Num(n[3]);
-			return new Vector2(x + wd / 2, y + ht / 2);
+			return new Rect(Num(n[0]), Num(n[1]), Num(n[2]), Num(n[3]));
 		}
 		throw new InvalidOperationException(name + " is not on the screen:\n" + Show());
+	}
+
+	/// <summary>The centre of that rectangle: where to tap.</summary>
+	public Vector2 Where(string name, string kind = "tap")
+	{
+		Rect r = Find(name, kind);
+		return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
 	}
 }

@@ -19,16 +19,8 @@ public class Game
 	/// <summary>Taps a point of a dialog's image, given as fractions of its width and height.</summary>
 	public void TapIn(string name, float fx, float fy)
 	{
-		Vector2 c = player.Where(name, "gui");
-		Rect r = Rect(name);
+		Rect r = player.Find(name, "gui");
 		player.Tap(r.x + r.width * fx, r.y + r.height * fy);
-	}
-	public Rect Rect(string name)
-	{
-		foreach (GameObject go in Engine.objects)
-			if (go.name == name && go.activeInHierarchy && go.GetComponent<GUITexture>() != null && go.GetComponent<GUITexture>().enabled)
-				return go.GetComponent<GUITexture>().screenRect;
-		throw new System.Exception(name + " not shown:\n" + show);
 	}
 
 	/// <summary>From the intro through the name entry to the main menu.</summary>
