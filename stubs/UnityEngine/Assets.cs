@@ -18,7 +18,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Material(string name) { this.name = name; }
 	}
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	public class Mesh : Object
@@ -38,17 +36,8 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
-		public Vector3[] normals = new Vector3[0];
 		public Bounds bounds;
-		public void RecalculateNormals()
-		{
-			normals = new Vector3[vertices.Length];
-			for (int t = 0; t + 2 < triangles.Length; t += 3)
-			{
-				Vector3 a = vertices[triangles[t]], n = Vector3.Cross(vertices[triangles[t + 1]] - a, vertices[triangles[t + 2]] - a).normalized;
-				for (int k = 0; k < 3; k++) normals[triangles[t + k]] = n;
-			}
-		}
+		public void RecalculateNormals() { }
 		public void RecalculateBounds()
 		{
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -97,14 +86,12 @@ namespace UnityEngine
 		public string text = "";
 		public Font font;
 		public Vector2 pixelOffset;
-		public Material material;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip started, in order, for the host to show.</summary>
 		[System.NonSerialized] public List<AudioClip> played = new List<AudioClip>();

@@ -312,7 +312,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_held && !s_prevHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_held && s_prevHeld; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
 	}
 
@@ -338,7 +337,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
-		public static string loadedLevelName { get { return Engine.loadedLevel; } }
 		public static void LoadLevel(string name) { Engine.s_pendingLevel = name; }
 		public static void Quit() { Engine.quit = true; }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; m_sleeping = false; } }
 		public void Sleep() { m_sleeping = true; m_velocity = Vector3.zero; m_force = Vector3.zero; }
 		public void WakeUp() { m_sleeping = false; }
-		public bool IsSleeping() { return m_sleeping; }
 		public void AddForce(Vector3 force) { m_force = m_force + force; m_sleeping = false; }
 		internal bool Frozen(int axis) { return ((int)constraints & (2 << axis)) != 0; }
 	}
@@ -82,14 +81,12 @@ namespace UnityEngine
 		public Collider collider;
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { Rigidbody r = rigidbody; return r != null ? r.gameObject : collider.gameObject; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -209,7 +206,7 @@ namespace UnityEngine
 				if (RayBox(ray, c.bounds, out d) && d < nearest)
 				{
 					nearest = d;
-					hit.collider = c; hit.distance = d; hit.point = ray.GetPoint(d);
+					hit.collider = c; hit.distance = d;
 				}
 			}
 			return hit.collider != null;
