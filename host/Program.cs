@@ -19,6 +19,7 @@ public static class Program
 			try { player.Command(line); }
 			catch (FormatException e) { Console.WriteLine("? " + e.Message); }
 		}
+		PlayerPrefs.Save();
 		if (Engine.quit) Console.WriteLine("quit");
 		return 0;
 	}

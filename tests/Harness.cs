@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +42,19 @@ public class Game
 			g.Wait(0.1f);
 		}
 		return g;
+	}
+
+	/// <summary>The number that a set of digit images (the path before the digit) shows on one line of
+	/// the screen: its digits whose rectangles start at y, read from left to right.</summary>
+	public int Number(string digits, float y)
+	{
+		SortedList<float, char> found = new SortedList<float, char>();
+		foreach (string line in show.Split('\n'))
+		{
+			Match m = Regex.Match(line, "^gui  \\S+ " + Regex.Escape(digits) + "(\\d) \\((-?\\d+), (-?\\d+),");
+			if (m.Success && Mathf.Abs(float.Parse(m.Groups[3].Value) - y) <= 1) found.Add(float.Parse(m.Groups[2].Value), m.Groups[1].Value[0]);
+		}
+		return found.Count == 0 ? -1 : int.Parse(new string(found.Values.ToArray()));
 	}
 
 	public void Open(string icon)

@@ -42,9 +42,20 @@ public class MenuTests
 	[Fact]
 	public void Name_entry_saves_the_name_and_opens_the_menu()
 	{
-		Game g = Game.AtMenu();
-		Assert.Equal("Kim", PlayerPrefs.GetString("000"));
-		Assert.Equal("Kim", Object.FindObjectOfType(typeof(CPManager)) is CPManager c ? c.m_szPlayerName : null);
+		// the README's example, typed into the host; the values are saved when its input ends
+		string file = Path.GetTempFileName();
+		TextReader stdin = System.Console.In;
+		TextWriter stdout = System.Console.Out;
+		System.Console.SetIn(new StringReader("wait 1.2\ntap 160 240\ntype Kim\ntap 160 157\n"));
+		System.Console.SetOut(TextWriter.Null);
+		try { Program.Main(new[] { "--prefs", file }); }
+		finally { System.Console.SetIn(stdin); System.Console.SetOut(stdout); }
+		Assert.Equal("mainmenu", Engine.loadedLevel);
+
+		Game g = new Game(file);
+		g.Wait(1.2f);
+		g.player.Tap(160, 240);
+		Assert.Equal("mainmenu", g.level);
 	}
 
 	[Theory]
@@ -114,16 +125,17 @@ public class MenuTests
 	public void Connect_fail_dialog_reports_yes_and_no_to_the_menu()
 	{
 		Game g = Game.AtMenu();
-		foreach (float x in new[] { 0.28f, 0.71f })
+		foreach (string answer in new[] { "YES", "NO" })
 		{
-			GameObject dlg = (GameObject)Object.Instantiate(Resources.Load("Prefabs/common/dlg_connectfail"), Vector3.zero, Quaternion.identity);
-			dlg.SendMessage("sset_main", GameObject.Find("MainMenuManager"));
+			GameObject.Find("MainMenuManager").SendMessage("load_connectfail_dlg");
 			g.Wait(0.04f);
-			g.TapIn("dlg", x, 0.22f);
-			Assert.True(dlg == null);
+			g.log.Clear();
+			g.TapIn("dlg", answer == "YES" ? 0.28f : 0.71f, 0.22f);
+			g.Wait(1.6f);
+			Assert.Equal(new[] { answer }, g.log);
+			Assert.DoesNotContain("gui  dlg", g.show);
+			Assert.Equal("mainmenu", g.level);
 		}
-		Assert.Contains("YES", g.log);
-		Assert.Contains("NO", g.log);
 	}
 
 	[Fact]
@@ -171,6 +183,8 @@ public class MenuTests
 		PlayerPrefs.SetInt("1rs0", 500); PlayerPrefs.SetString("1rn0", "Lee");
 		PlayerPrefs.SetInt("1rs1", 300); PlayerPrefs.SetString("1rn1", "Kim");
 		PlayerPrefs.SetInt("1rsm", 300);
+		for (int i = 0; i < 12; i++) { PlayerPrefs.SetInt("2rs" + i, 1200 - 100 * i); PlayerPrefs.SetString("2rn" + i, "P" + i); }
+		PlayerPrefs.SetInt("2rsm", 300);	// the 10th
 		g.Open("icon_score");
 		g.Wait(2);
 		string s = g.show;
@@ -182,8 +196,16 @@ public class MenuTests
 		Assert.Contains("gui  icon 2DImages/icons/iconup", s);
 		g.Tap("arrow_r", "gui");
 		g.Wait(2);
-		Assert.Contains("gui  icon 2DImages/icons/iconblock", g.show);
-		Assert.DoesNotContain("text name0", g.show);
+		s = g.show;
+		Assert.Contains("gui  icon 2DImages/icons/iconblock", s);
+		for (int i = 0; i < 9; i++)
+		{
+			Assert.Contains("text name" + i + " \"P" + i + "\"", s);
+			Assert.Equal(1200 - 100 * i, g.Number("2DImages/number/scorenum", g.player.Find("rank" + i, "gui").y));
+		}
+		Assert.Contains("gui  myrank10 2DImages/number/ranknum1", s);
+		Assert.Contains("gui  myrank1 2DImages/number/ranknum0", s);
+		Assert.Equal(300, g.Number("2DImages/number/scorenum", g.player.Find("myrank1", "gui").y));
 		g.Tap("arrow_l", "gui");
 		g.Wait(2);
 		Assert.Contains("gui  icon 2DImages/icons/iconup", g.show);

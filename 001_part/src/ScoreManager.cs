@@ -484,7 +484,7 @@ public class ScoreManager : MonoBehaviour
 
         //  set 1th number
         score = myrank % 10;
-        if (score > 0)
+        if (myrank > 0)
         {
             m_guiMyRank[0].enabled = true;
             m_guiMyRank[0].texture = (Texture2D)Resources.Load("2DImages/number/ranknum" + score);

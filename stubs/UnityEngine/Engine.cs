@@ -77,6 +77,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray())
 				if (go.transform.parent == null && !go.m_keep) DestroyNow(go);
 			Input.s_text = null;
+			GUI.lastTextField = null;
 			loadedLevel = name;
 			s_building = true;
 			try { if (levelBuilder != null) levelBuilder(name); }
