@@ -38,7 +38,7 @@ public static partial class Levels
 	{
 		GameObject go = Obj(name, parent == null ? Vector3.zero : parent.position, parent);
 		GUITexture g = go.AddComponent<GUITexture>();
-		g.texture = Tex(tex);
+		g.texture = tex == null ? null : Tex(tex);
 		g.pixelInset = new Rect(x, y, w, h);
 		g.enabled = enabled;
 		return g;
@@ -46,7 +46,7 @@ public static partial class Levels
 	static GUITexture[] Guis(string name, string tex, int count, float w, float h, Transform parent = null)
 	{
 		GUITexture[] g = new GUITexture[count];
-		for (int i = 0; i < count; i++) g[i] = Gui(name + i, tex + i, 0, 0, w, h, parent);
+		for (int i = 0; i < count; i++) g[i] = Gui(name + i, tex == null ? null : tex + i, 0, 0, w, h, parent);
 		return g;
 	}
 	static GameObject Box(string name, string mat, Vector3 pos, Vector3 size, Transform parent = null, bool trigger = false)
@@ -125,7 +125,7 @@ public static partial class Levels
 		Engine.building = true;
 		GameObject go = Obj("num_grp", Vector3.zero);
 		NumberControl num = go.AddComponent<NumberControl>();
-		num.m_guiNum = Guis("num", "2DImages/number/num", 9, 16, 24, go.transform);
+		num.m_guiNum = Guis("num", null, 9, 16, 24, go.transform);
 		Prefab("Prefabs/common/num_grp", go);
 
 		go = Obj("dlg_pause", Vector3.zero);
@@ -304,7 +304,7 @@ public static partial class Levels
 		m.m_guiHelp = new GUITexture[7];
 		for (int i = 0; i < 7; i++)
 		{
-			m.m_guiHelp[i] = Gui("page" + i, "2DImages/help/blank", 0, 0, 0, 0, m.m_objHelp.transform);
+			m.m_guiHelp[i] = Gui("page" + i, null, 0, 0, 0, 0, m.m_objHelp.transform);
 			m.m_guiHelp[i].transform.position = new Vector3(0.5f, 0.7f, 1);
 		}
 		m.m_guiScroll = Gui("scroll", "2DImages/help/scroll", 0, 0, 8, 40, null, false);

@@ -8,6 +8,9 @@ using UnityEngine;
 
 public class Player
 {
+	Dictionary<AudioSource, int> m_heard = new Dictionary<AudioSource, int>();
+	int m_felt;
+
 	public Player(Action<string> output, string prefsFile = null)
 	{
 		Engine.Reset();
@@ -55,12 +58,14 @@ public class Player
 	}
 
 	/// <summary>The level's name and what is on the screen: GUI textures and texts, the colliders
-	/// where a tap can hit (their rectangles on the screen), renderers' materials and GUI drawings.</summary>
+	/// where a tap can hit (their rectangles on the screen), renderers' materials and GUI drawings;
+	/// then the music playing, and the effect sounds and vibrations since the last show.</summary>
 	public string Show()
 	{
 		StringBuilder sb = new StringBuilder();
 		sb.AppendFormat("level {0}  screen {1}x{2}  time {3:F2}\n", Engine.loadedLevel, Screen.width, Screen.height, Time.time);
 		Rect screen = new Rect(0, 0, Screen.width, Screen.height);
+		StringBuilder sounds = new StringBuilder();
 		foreach (GameObject go in Engine.objects)
 		{
 			if (!go.activeInHierarchy) continue;
@@ -80,11 +85,21 @@ public class Player
 			Renderer rd = go.GetComponent<Renderer>();
 			if (rd != null && rd.enabled && rd.material != null)
 				sb.AppendFormat("mat  {0} {1}\n", go.name, rd.material.name);
+			foreach (AudioSource a in go.GetComponents<AudioSource>())
+			{
+				if (a.loop && a.isPlaying) sounds.AppendFormat("music {0}\n", a.clip.name);
+				int heard;
+				m_heard.TryGetValue(a, out heard);
+				for (int i = heard; i < a.played.Count && !a.loop; i++) sounds.AppendFormat("sound {0}\n", a.played[i].name);
+				m_heard[a] = a.played.Count;
+			}
 		}
 		foreach (GUI.Draw d in GUI.draws)
 			sb.AppendFormat("draw {0} {1}\n", d.image != null ? d.image.name : "", d.position);
 		if (GUI.lastTextField != null)
 			sb.AppendFormat("field \"{0}\"\n", GUI.lastTextField);
+		sb.Append(sounds);
+		for (; m_felt < Handheld.vibrations; m_felt++) sb.Append("vibrate\n");
 		return sb.ToString().TrimEnd('\n');
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -174,6 +175,24 @@ public class MenuTests
 		Assert.DoesNotContain("gui  scroll", g.show);
 		g.Tap("backbtn");
 		Assert.Equal("mainmenu", g.level);
+	}
+
+	[Fact]
+	public void Help_shows_the_pages_and_logo_of_the_machines_language()
+	{
+		CultureInfo was = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("ko-KR");
+		try
+		{
+			Game g = Game.AtMenu();
+			g.Open("icon_help");
+			string s = g.show;
+			Assert.Contains("gui  logo 2DImages/Menu/minilogo_k ", s);
+			for (int i = 0; i < 5; i++) Assert.Contains("gui  page" + i + " 2DImages/help/helptext" + i + " ", s);
+			Assert.Contains("gui  page5 2DImages/help/helptext6 ", s);
+			Assert.Contains("gui  page6 2DImages/help/helptext7 ", s);
+		}
+		finally { CultureInfo.CurrentUICulture = was; }
 	}
 
 	[Fact]

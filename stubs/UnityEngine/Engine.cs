@@ -337,7 +337,20 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		/// <summary>The machine's language: that of the current UI culture (Korean, Chinese, Japanese, else English).</summary>
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+				{
+					case "ko": return SystemLanguage.Korean;
+					case "zh": return SystemLanguage.Chinese;
+					case "ja": return SystemLanguage.Japanese;
+					default: return SystemLanguage.English;
+				}
+			}
+		}
 		public static void LoadLevel(string name) { Engine.s_pendingLevel = name; }
 		public static void Quit() { Engine.quit = true; }
 	}

@@ -89,6 +89,7 @@ namespace UnityEngine
 			foreach (Component c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			return null;
 		}
+		public T[] GetComponents<T>() where T : Component { return m_components.FindAll(c => c is T && !c.m_destroyed).ConvertAll(c => (T)c).ToArray(); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
