@@ -27,9 +27,9 @@ public static partial class Levels
 		go.AddComponent<G2EnemyCtrl>();
 		Prefab("Prefabs/Game2/ground", go);
 
-		Block("trapezoid", 1, new Vector3(1.4f, 0.5f, 1), true);
-		Block("square", 2, new Vector3(0.9f, 0.9f, 0.9f), false);
-		Block("recth", 3, new Vector3(1.8f, 0.4f, 1), true);
+		Block("square", 2, new Vector3(0.9f, 0.9f, 0.9f));
+		Block("trapezoid", 1, new Vector3(1.4f, 0.5f, 0.5f));
+		Block("recth", 3, new Vector3(1.8f, 0.4f, 1));
 		for (int n = 1; n <= 3; n++) Enemy(n);
 		for (int n = 1; n <= 3; n++)
 		{
@@ -53,12 +53,13 @@ public static partial class Levels
 		Prefab("Prefabs/Game5/enemy" + type, go);
 	}
 
-	// A block of PUSH: its origin at its bottom left, or at its centre when it is turned (the square).
-	static void Block(string name, int type, Vector3 size, bool corner)
+	// A block of PUSH: its origin at its bottom left (and its middle in depth); the trapezoid's (type 1)
+	// at the middle of its bottom once it rests turned to (270, 0, 0), where its collider's z is its height.
+	static void Block(string name, int type, Vector3 size)
 	{
 		GameObject go = Box(name, type == 1 ? null : "Materials/Items/" + name + "_gray0", Vector3.zero, size);
 		go.tag = "EnemyBody";
-		if (corner) go.GetComponent<BoxCollider>().center = size * 0.5f;
+		go.GetComponent<BoxCollider>().center = type == 1 ? new Vector3(0, 0, size.z / 2) : new Vector3(size.x / 2, size.y / 2, 0);
 		Body(go, false);
 		G3EnemyCtrl e = go.AddComponent<G3EnemyCtrl>();
 		e.m_type = type;
@@ -155,7 +156,7 @@ public static partial class Levels
 		Cam(5);
 		GameObject mgr = Obj("G3Manager", Vector3.zero);
 		G3Manager m = mgr.AddComponent<G3Manager>();
-		m.m_prefabEnemies = new GameObject[] { (GameObject)Resources.Load("Prefabs/Game3/trapezoid"), (GameObject)Resources.Load("Prefabs/Game3/square"), (GameObject)Resources.Load("Prefabs/Game3/recth") };
+		m.m_prefabEnemies = new GameObject[] { (GameObject)Resources.Load("Prefabs/Game3/square"), (GameObject)Resources.Load("Prefabs/Game3/trapezoid"), (GameObject)Resources.Load("Prefabs/Game3/recth") };
 		m.m_prefabEffects = Effects("eff_touch", "eff_cloud", "eff_crash");
 		m.m_limtop = Obj("limtop", new Vector3(0, -1.5f, 0)).transform;
 		m.m_objBottom = Box("bottom", "Materials/map3/bottom", new Vector3(0, -4.8f, 0), new Vector3(2, 0.4f, 1));

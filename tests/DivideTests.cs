@@ -32,7 +32,7 @@ public class DivideTests
 		Assert.Equal("game_divide", g.level);
 		g.Wait(4);
 		Catch(g, true);
-		Assert.Contains("gui  num1 2DImages/number/num3", g.show);	// 30
+		Assert.Equal(30, g.Score);
 		Catch(g, false);
 		Assert.Contains("ani_gameover", g.show);
 		g.Wait(5);

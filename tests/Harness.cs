@@ -44,18 +44,23 @@ public class Game
 		return g;
 	}
 
-	/// <summary>The number that a set of digit images (the path before the digit) shows on one line of
-	/// the screen: its digits whose rectangles start at y, read from left to right.</summary>
-	public int Number(string digits, float y)
+	/// <summary>The number that a set of digit images (the path before the digit) shows inside an area
+	/// of the screen: its digits whose rectangles start there, read from left to right.</summary>
+	public int Number(string digits, Rect area)
 	{
 		SortedList<float, char> found = new SortedList<float, char>();
 		foreach (string line in show.Split('\n'))
 		{
 			Match m = Regex.Match(line, "^gui  \\S+ " + Regex.Escape(digits) + "(\\d) \\((-?\\d+), (-?\\d+),");
-			if (m.Success && Mathf.Abs(float.Parse(m.Groups[3].Value) - y) <= 1) found.Add(float.Parse(m.Groups[2].Value), m.Groups[1].Value[0]);
+			if (!m.Success) continue;
+			Vector2 at = new Vector2(float.Parse(m.Groups[2].Value), float.Parse(m.Groups[3].Value));
+			if (area.Contains(at)) found.Add(at.x, m.Groups[1].Value[0]);
 		}
 		return found.Count == 0 ? -1 : int.Parse(new string(found.Values.ToArray()));
 	}
+
+	/// <summary>The current score of a game: its number on the right half of the screen.</summary>
+	public int Score { get { return Number("2DImages/number/num", new Rect(Screen.width / 2, 0, Screen.width / 2, Screen.height)); } }
 
 	public void Open(string icon)
 	{

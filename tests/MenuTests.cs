@@ -195,6 +195,9 @@ public class MenuTests
 		finally { CultureInfo.CurrentUICulture = was; }
 	}
 
+	// The line of the screen that a rectangle stands on.
+	static Rect Line(Rect r) { return new Rect(0, r.y - 1, Screen.width, 2); }
+
 	[Fact]
 	public void Ranking_shows_names_scores_and_my_rank_and_cycles_games()
 	{
@@ -220,11 +223,11 @@ public class MenuTests
 		for (int i = 0; i < 9; i++)
 		{
 			Assert.Contains("text name" + i + " \"P" + i + "\"", s);
-			Assert.Equal(1200 - 100 * i, g.Number("2DImages/number/scorenum", g.player.Find("rank" + i, "gui").y));
+			Assert.Equal(1200 - 100 * i, g.Number("2DImages/number/scorenum", Line(g.player.Find("rank" + i, "gui"))));
 		}
 		Assert.Contains("gui  myrank10 2DImages/number/ranknum1", s);
 		Assert.Contains("gui  myrank1 2DImages/number/ranknum0", s);
-		Assert.Equal(300, g.Number("2DImages/number/scorenum", g.player.Find("myrank1", "gui").y));
+		Assert.Equal(300, g.Number("2DImages/number/scorenum", Line(g.player.Find("myrank1", "gui"))));
 		g.Tap("arrow_l", "gui");
 		g.Wait(2);
 		Assert.Contains("gui  icon 2DImages/icons/iconup", g.show);

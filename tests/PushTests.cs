@@ -18,7 +18,8 @@ public class PushTests
 		return Engine.objects.FirstOrDefault(o => o.GetComponent<G3EnemyCtrl>() != null && o.transform.parent != null);
 	}
 
-	/// <summary>Waits until the sliding block is over the stack (or beside it), then taps in its band.</summary>
+	/// <summary>Waits until the sliding block is over the stack (or, whatever its kind, wholly beside the
+	/// stack's base, 1.6 wide), then taps in its band.</summary>
 	static GameObject Drop(Game g, bool over)
 	{
 		GameObject block = null;
@@ -27,8 +28,8 @@ public class PushTests
 			block = Hanging();
 			if (block != null && block.rigidbody.velocity.x != 0)
 			{
-				float x = Mathf.Abs(block.collider.bounds.center.x);
-				if (over ? x < 0.1f : x > 2.0f) break;
+				Bounds b = block.collider.bounds;
+				if (over ? Mathf.Abs(b.center.x) < 0.1f : Mathf.Abs(b.center.x) - b.extents.x > 0.9f) break;
 			}
 			g.player.Frame();
 		}
@@ -44,8 +45,8 @@ public class PushTests
 		GameObject first = Drop(g, true);
 		Assert.Null(Hanging());
 		g.Wait(3);
-		Assert.Contains("mat  mesh Materials/Items/trapezoid_color", g.show);
-		Assert.Contains("gui  num2 2DImages/number/num1", g.show);	// 100
+		Assert.Contains("mat  square(Clone) Materials/Items/square_color", g.show);
+		Assert.Equal(100, g.Score);
 		Assert.NotNull(Hanging());
 		Assert.NotEqual(first, Hanging());
 
