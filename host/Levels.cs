@@ -342,6 +342,7 @@ public static partial class Levels
 	static void GameBlock()
 	{
 		Cam(5);
+		((CPManager)UnityEngine.Object.FindObjectOfType(typeof(CPManager))).SetScreenOrientation(ScreenOrientation.LandscapeLeft);
 		G4PlaceObjects p = Obj("G4PlaceObjects", Vector3.zero).AddComponent<G4PlaceObjects>();
 		p.m_guiBg = Gui("bg", "2DImages/map4/bg", 0, 0, 480, 320);
 		p.m_guiWindStick = Gui("windstick", "2DImages/map4/windstick", 20, 200, 10, 100);

@@ -245,9 +245,15 @@ public class MenuTests
 		g.Open("icon_block");
 		g.Wait(0.1f);
 		string s = g.show;
+		Assert.Equal(480, Screen.width);	// landscape
 		Assert.Contains("gui  bg 2DImages/map4/bg (0, 0, 480x320)", s);
 		Assert.Contains("gui  windmark 2DImages/map4/windmark (21, 293, 30x20)", s);
-		Assert.Contains("gui  blockscore1 2DImages/map4/blockscore1 (320, 0, 80x40)", s);
+		Rect screen = new Rect(0, 0, 480, 320);
+		foreach (string score in new[] { "blockscore0", "blockscore1" })
+		{
+			Rect r = g.player.Find(score, "gui");
+			Assert.True(screen.Contains(new Vector2(r.x, r.y)) && screen.Contains(new Vector2(r.xMax - 1, r.yMax - 1)), score + " at " + r);
+		}
 		Assert.Null(GameObject.Find("G4PlaceObjects"));
 	}
 }

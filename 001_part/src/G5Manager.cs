@@ -162,7 +162,15 @@ public class G5Manager : MonoBehaviour
         m_bReady = false;
         ani_touch(posTouch);
 
-        m_objPlayer.rigidbody.velocity = m_vShoot;
+        // aims at the middle of the next ground ahead: the sideways speed that lands there at the
+        // launch's upward speed
+        Vector3 vShoot = m_vShoot;
+        float xPlayer = m_objPlayer.transform.position.x, xGround = float.MaxValue;
+        foreach (GameObject ground in GameObject.FindGameObjectsWithTag("Buffer"))
+            if (ground.collider.bounds.min.x > xPlayer)
+                xGround = Mathf.Min(xGround, ground.collider.bounds.center.x);
+        vShoot.x = (xGround - xPlayer) * -Physics.gravity.y / (2 * vShoot.y);
+        m_objPlayer.rigidbody.velocity = vShoot;
         m_objPlayer.SendMessage("sset_free");
         m_bBgMove = true;
     }

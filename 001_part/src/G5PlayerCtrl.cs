@@ -60,6 +60,7 @@ public class G5PlayerCtrl : MonoBehaviour
     public Vector3 eulerAngleVelocity = new Vector3(0, 20, 0);
     
     Vector3 m_vVelocityBuf;
+    bool m_bGravityBuf;
     Vector3 m_vBuffer;
 
     float m_curtime = 0;
@@ -337,8 +338,8 @@ public class G5PlayerCtrl : MonoBehaviour
     }
     
     /// <summary>
-    /// Ignored while READY; pausing saves the velocity and the current state, and resuming restores
-    /// both and turns gravity back on.
+    /// Ignored while READY; pausing saves the velocity, the gravity and the current state, and
+    /// resuming restores them.
     /// </summary>
     public void sset_pause(bool bPause)
     {
@@ -346,8 +347,9 @@ public class G5PlayerCtrl : MonoBehaviour
 		
     	if (bPause)
     	{
-    		rigidbody.Sleep();
     		m_vVelocityBuf = rigidbody.velocity;
+    		rigidbody.Sleep();
+    		m_bGravityBuf = rigidbody.useGravity;
     		rigidbody.useGravity = false;
 			
 			m_prevstate = m_state;
@@ -358,7 +360,7 @@ public class G5PlayerCtrl : MonoBehaviour
 	    {
 	    	rigidbody.WakeUp();
 	    	rigidbody.velocity = m_vVelocityBuf;
-	    	rigidbody.useGravity = true;
+	    	rigidbody.useGravity = m_bGravityBuf;
 			
 	        m_state = m_prevstate;
 	    }
