@@ -7,6 +7,8 @@ public class UpTests
 	static Game Start()
 	{
 		Game g = Game.AtMenu(bought: true);
+		PlayerPrefs.SetInt("1rs0", 5000); PlayerPrefs.SetString("1rn0", "Lee");
+		PlayerPrefs.SetInt("1rs1", 50); PlayerPrefs.SetString("1rn1", "Park");
 		g.Open("icon_up");
 		Assert.Equal("game_up", g.level);
 		g.Wait(4);	// the ready-start animation
@@ -21,11 +23,12 @@ public class UpTests
 		Vector3 b = Ball().transform.position;
 		return Circles().OrderBy(c => (c.transform.position - b).magnitude).First();
 	}
-	static GameObject Next()
+	static GameObject[] Above()
 	{
 		float y = Ball().transform.position.y;
-		return Circles().Where(c => c.transform.position.y > y + 0.5f).OrderBy(c => c.transform.position.y).First();
+		return Circles().Where(c => c.transform.position.y > y + 0.5f).OrderBy(c => c.transform.position.y).ToArray();
 	}
+	static GameObject Next() { return Above().First(); }
 
 	/// <summary>Waits until the next circle is right above the ball (or far from it), then taps the ball's circle.</summary>
 	static void Jump(Game g, bool aligned)
@@ -53,17 +56,23 @@ public class UpTests
 	}
 
 	[Fact]
-	public void A_catch_scores_and_a_miss_ends_in_the_score_dialog_and_the_ranking()
+	public void Each_catch_scores_and_brings_a_circle_and_a_miss_ends_in_the_score_dialog_and_the_ranking()
 	{
 		Game g = Start();
-		PlayerPrefs.SetInt("1rs0", 500); PlayerPrefs.SetString("1rn0", "Lee");
-		PlayerPrefs.SetInt("1rs1", 50); PlayerPrefs.SetString("1rn1", "Park");
-		Jump(g, true);
-		g.Wait(1.5f);
-		Assert.Contains("gui  num0 2DImages/number/num0 (290", g.show);
-		Assert.Contains("gui  num2 2DImages/number/num1", g.show);
+		Assert.Equal(5000, g.Number("2DImages/number/num", new Rect(0, 0, Screen.width / 2, Screen.height)));	// the top score
+		int above = Above().Length;
+		for (int catches = 1; catches <= 8; catches++)	// more than the first six circles
+		{
+			float bg = g.player.Find("bg0", "gui").y;
+			Jump(g, true);
+			g.Wait(1.5f);
+			Assert.Equal(100 * catches, g.Score);
+			Assert.Equal(above, Above().Length);	// a new circle on top
+			Assert.NotEqual(bg, g.player.Find("bg0", "gui").y);
+		}
 		Lose(g);
 		Assert.Contains("mat  ani_gameover(Clone) Materials/common/gameover", g.show);
+		int score = g.Score;	// a bounce may still have caught the ball
 		g.Wait(5);
 		Assert.Contains("gui  dlg 2DImages/dialog/dlg_gamescore", g.show);
 		g.Wait(1);
@@ -71,7 +80,7 @@ public class UpTests
 		g.Wait(1);
 		Assert.Equal("mainmenu", g.level);
 		// the score goes in between, and the lower one moves down
-		Assert.Equal(new[] { 500, 100, 50 }, new[] { PlayerPrefs.GetInt("1rs0"), PlayerPrefs.GetInt("1rs1"), PlayerPrefs.GetInt("1rs2") });
+		Assert.Equal(new[] { 5000, score, 50 }, new[] { PlayerPrefs.GetInt("1rs0"), PlayerPrefs.GetInt("1rs1"), PlayerPrefs.GetInt("1rs2") });
 		Assert.Equal("Lee Kim Park", PlayerPrefs.GetString("1rn0") + " " + PlayerPrefs.GetString("1rn1") + " " + PlayerPrefs.GetString("1rn2"));
 		g.Open("icon_score");
 		g.Wait(2);
@@ -95,6 +104,8 @@ public class UpTests
 		Assert.DoesNotContain("dlg_pause", g.show);
 		Assert.NotEqual(x, circle.position.x);
 
+		Jump(g, true);
+		g.Wait(1.5f);
 		g.player.Key(KeyCode.Escape);
 		g.Wait(1);
 		g.TapIn("dlg", 0.5f, 0.12f);	// exit
@@ -104,6 +115,7 @@ public class UpTests
 		g.TapIn("dlg", 0.5f, 0.12f);
 		g.Tap("button-l");	// exit
 		Assert.True(Engine.quit);
+		Assert.Equal(100, PlayerPrefs.GetInt("1rs1"));	// saved
 
 		g = Start();
 		g.Tap("pause_btn");
@@ -117,6 +129,8 @@ public class UpTests
 	public void Score_dialog_plays_again()
 	{
 		Game g = Start();
+		Jump(g, true);
+		g.Wait(1.5f);
 		Lose(g);
 		g.Wait(5);
 		Assert.Contains("gui  dlg 2DImages/dialog/dlg_gamescore", g.show);
@@ -125,5 +139,6 @@ public class UpTests
 		g.Wait(1.5f);
 		Assert.Equal("game_up", g.level);
 		Assert.Contains("letter", g.show);
+		Assert.Equal(100, PlayerPrefs.GetInt("1rs1"));	// saved
 	}
 }

@@ -1,8 +1,8 @@
 /*
  * The ball of UP. It rests in a circle and moves with it; a touch on that circle sends it up
  * (BALLFREE), keeping the circle's sideways speed, and gravity brings it down. Another circle that
- * it passes through catches it (BALLSTOP): a higher one scores, and the top one asks the manager
- * for the next. The sides of the screen turn it back (CRASHWALL); falling out below ends the game
+ * it passes through catches it (BALLSTOP): a higher one scores and asks the manager for a new
+ * circle above the top one. The sides of the screen turn it back (CRASHWALL); falling out below ends the game
  * (GAMEOVER). While it rests high on the screen, the manager lowers the circles step by step.
  */
 using UnityEngine;
@@ -107,9 +107,10 @@ public class G1BallCtrl : MonoBehaviour
 			return;
 		m_pManager.BallAction( "BALLSTOP" );
 		if( objPrev != null && objCircle.transform.position.y > objPrev.transform.position.y )
+		{
 			m_pManager.IncreaseScore( m_nScore );
-		if( objCircle == m_pManager.m_objLastCircle )
 			m_pManager.create_last_circle();
+		}
 	}
 
 	public void sset_pause( bool bPause )
