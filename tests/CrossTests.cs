@@ -22,10 +22,11 @@ public class CrossTests
 		float x0 = piece.position.x, y0 = piece.position.y, g = -Physics.gravity.y;
 		float vy = ((G5Manager)Object.FindObjectOfType(typeof(G5Manager))).m_vShoot.y;
 		float x1 = GameObject.FindGameObjectsWithTag("Buffer").Select(b => b.collider.bounds).Where(b => b.min.x > x0).Min(b => b.center.x);
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyBody");
 		for (float t = 0; t < 2 * vy / g; t += 0.02f)
 		{
 			Bounds at = new Bounds(new Vector3(x0 + (x1 - x0) * t * g / (2 * vy), y0 + vy * t - g * t * t / 2, 0), Vector3.one * 1.42f);
-			GameObject enemy = GameObject.FindGameObjectsWithTag("EnemyBody").FirstOrDefault(e => e.collider.bounds.Intersects(at));
+			GameObject enemy = enemies.FirstOrDefault(e => e.collider.bounds.Intersects(at));
 			if (enemy != null) return enemy;
 		}
 		return null;

@@ -2,8 +2,8 @@
  * The ball of UP. It rests in a circle and moves with it; a touch on that circle sends it up
  * (BALLFREE), keeping the circle's sideways speed, and gravity brings it down. Another circle that
  * it passes through catches it (BALLSTOP): a higher one scores and asks the manager for a new
- * circle above the top one. The sides of the screen turn it back (CRASHWALL); falling out below ends the game
- * (GAMEOVER). While it rests high on the screen, the manager lowers the circles step by step.
+ * circle above the top one. The sides of the screen turn it back (CRASHWALL); falling out below
+ * ends the game (GAMEOVER). While it rests high on the screen, the manager lowers the circles step by step.
  */
 using UnityEngine;
 
