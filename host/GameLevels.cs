@@ -27,9 +27,9 @@ public static partial class Levels
 		go.AddComponent<G2EnemyCtrl>();
 		Prefab("Prefabs/Game2/ground", go);
 
-		Block("square", 2, new Vector3(0.9f, 0.9f, 0.9f));
-		Block("trapezoid", 1, new Vector3(1.4f, 0.5f, 0.5f));
-		Block("recth", 3, new Vector3(1.8f, 0.4f, 1));
+		Block("square", 2, new Vector3(0.45f, 0.45f, 0.45f));
+		Block("trapezoid", 1, new Vector3(0.7f, 0.25f, 0.25f));
+		Block("recth", 3, new Vector3(0.9f, 0.2f, 0.5f));
 		for (int n = 1; n <= 3; n++) Enemy(n);
 		for (int n = 1; n <= 3; n++)
 		{

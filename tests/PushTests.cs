@@ -34,6 +34,7 @@ public class PushTests
 			g.player.Frame();
 		}
 		Vector3 p = Camera.main.WorldToScreenPoint(block.transform.position);
+		Assert.InRange(p.y + 10, 0, Screen.height);	// the block hangs on the screen
 		g.player.Tap(160, p.y + 10);
 		return block;
 	}
