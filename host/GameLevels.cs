@@ -243,7 +243,7 @@ public static partial class Levels
 		eg.m_manager = mgr;
 		eg.m_prefabEnemy = new GameObject[] { (GameObject)Resources.Load("Prefabs/Game5/enemy1"), (GameObject)Resources.Load("Prefabs/Game5/enemy2"), (GameObject)Resources.Load("Prefabs/Game5/enemy3") };
 		eg.m_transLimit = Obj("enemy_limit", new Vector3(-16, 0.8f, 0)).transform;
-		eg.m_transGen = Obj("enemy_gen_point", new Vector3(19, 0.8f, 0)).transform;
+		eg.m_transGen = Obj("enemy_gen_point", new Vector3(14, 0.8f, 0)).transform;
 		Box("wall_under1", null, new Vector3(0, -8, 0), new Vector3(60, 0.5f, 2), null, true);
 		Box("wall_under", null, new Vector3(0, -9.5f, 0), new Vector3(60, 0.5f, 2), null, true);
 

@@ -35,7 +35,7 @@ public class CrossTests
 	[Fact]
 	public void A_landing_scores_and_readies_the_piece_and_an_enemy_in_the_way_ends_in_the_ranking()
 	{
-		Game g = Start(18);	// an enemy comes in the way after more landings than a drift would allow
+		Game g = Start(1);
 		Transform piece = GameObject.Find("player").transform;
 		Vector3 spot = piece.position;
 		Assert.Null(InTheWay(piece));
