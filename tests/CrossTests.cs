@@ -4,10 +4,10 @@ using Xunit;
 
 public class CrossTests
 {
-	static Game Start(int seed)
+	static Game Start()
 	{
 		Game g = Game.AtMenu(bought: true);
-		Random.seed = seed;	// the layout of the enemies
+		Random.seed = 1;	// the layout of the enemies
 		g.Open("icon_cross");
 		Assert.Equal("game_cross", g.level);
 		Assert.Equal(480, Screen.width);	// landscape
@@ -35,7 +35,7 @@ public class CrossTests
 	[Fact]
 	public void A_landing_scores_and_readies_the_piece_and_an_enemy_in_the_way_ends_in_the_ranking()
 	{
-		Game g = Start(1);
+		Game g = Start();
 		Transform piece = GameObject.Find("player").transform;
 		Vector3 spot = piece.position;
 		Assert.Null(InTheWay(piece));
@@ -72,7 +72,7 @@ public class CrossTests
 	[Fact]
 	public void A_pause_in_flight_or_while_the_piece_is_brought_back_keeps_the_game()
 	{
-		Game g = Start(1);
+		Game g = Start();
 		Transform piece = GameObject.Find("player").transform;
 		Vector3 spot = piece.position;
 		g.player.Tap(240, 160);
