@@ -42,4 +42,18 @@ public class DivideTests
 		Assert.Equal(30, PlayerPrefs.GetInt("3rs0"));
 		Assert.Equal("Kim", PlayerPrefs.GetString("3rn0"));
 	}
+
+	[Fact]
+	public void A_drag_past_three_bars_holds_the_row_three_bars_over()
+	{
+		Game g = Game.AtMenu(bought: true);
+		g.Open("icon_divide");
+		g.Wait(4);
+		Transform row = GameObject.Find("enemy_grp").transform;
+		float x = row.position.x, w = ((G2EnemyCtrl)Object.FindObjectOfType(typeof(G2EnemyCtrl))).collider.bounds.size.x;
+		Vector3 from = Camera.main.WorldToScreenPoint(Vector3.zero), to = Camera.main.WorldToScreenPoint(new Vector3(4 * w, 0, 0));
+		g.player.Down(from.x, 20);
+		g.player.Move(to.x, 20);
+		Assert.Equal(x + 3 * w, row.position.x, 3);
+	}
 }

@@ -112,13 +112,13 @@ public class ConnectFailDlgCtrl : MonoBehaviour
 			m_rtButton[ii] = m_guiButtons[ii].pixelInset;
 			m_rtButton[ii].x = m_rtButton[ii].x - m_rtButton[ii].width * 0.1f;
 			m_rtButton[ii].width = m_rtButton[ii].width * 1.2f;
-			m_rtButton[ii].y = m_rtButton[ii].y - m_rtButton[ii].width * 0.05f;
+			m_rtButton[ii].y = m_rtButton[ii].y - m_rtButton[ii].height * 0.05f;
 			m_rtButton[ii].height = m_rtButton[ii].height * 1.1f;
 		}
 	}
 
 	private void PressedYesButton(){
-		audio.Play();
+		AudioSource.PlayClipAtPoint( audio.clip, Camera.main.transform.position );
 		Destroy( gameObject );
 		if( m_objMgr != null ){
 			m_objMgr.SendMessage( "pressed_connectfail_yes" );
@@ -126,7 +126,7 @@ public class ConnectFailDlgCtrl : MonoBehaviour
 	}
 	
 	private void PressedNoButton(){
-		audio.Play();
+		AudioSource.PlayClipAtPoint( audio.clip, Camera.main.transform.position );
 		Destroy( gameObject );
 		if( m_objMgr != null ){
 			m_objMgr.SendMessage( "pressed_connectfail_no" );

@@ -21,7 +21,7 @@ public class ExitGameDlgCtrl : MonoBehaviour
 	{
 		OnTouchEvent();
 		if( Application.platform == RuntimePlatform.Android ){
-			if( Input.GetKey( KeyCode.Home ) || Input.GetKey( KeyCode.Escape ) || Input.GetKey( KeyCode.Menu ) ){
+			if( Input.GetKeyDown( KeyCode.Home ) || Input.GetKeyDown( KeyCode.Escape ) || Input.GetKeyDown( KeyCode.Menu ) ){
 	            PressedExitButton();
 			}
 		}
@@ -55,7 +55,7 @@ public class ExitGameDlgCtrl : MonoBehaviour
 	}
 	private void PressedCancelButton(){
 		m_objMgr.SendMessage( "pressed_exit_cancel" );
-		audio.Play();
+		AudioSource.PlayClipAtPoint( audio.clip, Camera.main.transform.position );
 		Destroy( gameObject );
 	}
 

@@ -337,7 +337,7 @@ public class G1Manager : MonoBehaviour
 			if( m_guiBgs[0].pixelInset.y < -(m_guiBgs[0].pixelInset.height*1.3))
 			{
 				m_nBgImage++;
-				if( m_nBgImage >= m_guiBgs.Length )
+				if( m_nBgImage >= m_imgBgs.Length )
 					m_nBgImage = 0;
 					
 				rect = m_guiBgs[0].pixelInset;

@@ -172,11 +172,11 @@ public class G2Manager : MonoBehaviour
         pos = m_objEnemyGrp.position;
         if (posMove.x > m_wEnemyObj * 3)
         {
-            posMove.x = m_wEnemyObj;
+            posMove.x = m_wEnemyObj * 3;
         }
         else if (posMove.x < -m_wEnemyObj * 3)
         {
-            posMove.x = -m_wEnemyObj;
+            posMove.x = -m_wEnemyObj * 3;
         }
         pos.x = m_xPrevEnemyGrp + posMove.x;
         m_objEnemyGrp.position = pos;

@@ -376,8 +376,8 @@ public class G3Manager : MonoBehaviour
 			sign = -1;
 		}
 		
-		if (m_game_level == 8)		flag_mid = 3;
-		else if (m_game_level == 5) flag_mid = 2;
+		if (m_game_level >= 8)		flag_mid = 3;
+		else if (m_game_level >= 5) flag_mid = 2;
 		else						flag_mid = 1;
 	
         if (m_nWind > flag_mid)

@@ -195,7 +195,7 @@ public class GamePauseDlgCtrl : MonoBehaviour {
 			m_rtButton[ii] = new Rect( m_xButton, m_yButton[ii], m_guiButton.pixelInset.width, m_guiButton.pixelInset.height);
 			m_rtButton[ii].x = m_rtButton[ii].x - m_rtButton[ii].width * 0.1f;
 			m_rtButton[ii].width = m_rtButton[ii].width * 1.2f;
-			m_rtButton[ii].y = m_rtButton[ii].y - m_rtButton[ii].width * 0.05f;
+			m_rtButton[ii].y = m_rtButton[ii].y - m_rtButton[ii].height * 0.05f;
 			m_rtButton[ii].height = m_rtButton[ii].height * 1.1f;
 		}
 	}

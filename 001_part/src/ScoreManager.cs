@@ -463,7 +463,7 @@ public class ScoreManager : MonoBehaviour
         {
             fld = m_strFieldPrev + "s" + i;
             score = m_pGame.PlayerPrefsGetInt(fld);
-            if (playerScore == score)
+            if (playerScore > 0 && playerScore == score)
             {
                 myrank = i + 1;
                 i = 100;

@@ -99,6 +99,16 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip); }
+		/// <summary>Plays the clip on an object of its own, which outlives the caller; here it stays until
+		/// the level changes, as clips have no length.</summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			GameObject go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource a = go.AddComponent<AudioSource>();
+			a.clip = clip;
+			a.Play();
+		}
 	}
 
 	public class GUIStyle

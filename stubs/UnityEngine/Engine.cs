@@ -298,7 +298,7 @@ namespace UnityEngine
 	{
 		static Vector3 s_mouse;
 		static bool s_held, s_prevHeld;
-		static HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
+		static HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_prevKeys = new HashSet<KeyCode>();
 		internal static string s_text;
 
 		/// <summary>Sets the pointer (screen pixels, from the bottom left) and whether it is pressed, for the next frame.</summary>
@@ -307,13 +307,14 @@ namespace UnityEngine
 		public static void HoldKey(KeyCode key) { s_keys.Add(key); }
 		/// <summary>Text typed into the text field: its content becomes this.</summary>
 		public static void Type(string text) { s_text = text; }
-		internal static void EndFrame() { s_prevHeld = s_held; s_keys.Clear(); }
-		internal static void Clear() { s_mouse = Vector3.zero; s_held = s_prevHeld = false; s_keys.Clear(); s_text = null; }
+		internal static void EndFrame() { s_prevHeld = s_held; s_prevKeys = new HashSet<KeyCode>(s_keys); s_keys.Clear(); }
+		internal static void Clear() { s_mouse = Vector3.zero; s_held = s_prevHeld = false; s_keys.Clear(); s_prevKeys.Clear(); s_text = null; }
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_held && !s_prevHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_held && s_prevHeld; }
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) && !s_prevKeys.Contains(key); }
 	}
 
 	public static class Screen
