@@ -59,6 +59,17 @@ public class MenuTests
 		Assert.Equal("mainmenu", g.level);
 	}
 
+	[Fact]
+	public void Name_entry_shows_its_whole_prompt_and_ok_keeps_what_is_shown()
+	{
+		Game g = new Game();
+		g.Wait(1.2f);
+		g.player.Tap(160, 240);
+		Assert.Contains("field \"Enter name\"", g.show);
+		g.Tap("btn_ok", "gui");
+		Assert.Equal("Enter name", PlayerPrefs.GetString("000"));
+	}
+
 	[Theory]
 	[InlineData("icon_up", "game_up")]
 	[InlineData("icon_divide", "game_divide")]

@@ -378,11 +378,11 @@ public class HelpManager : MonoBehaviour {
 			imgTemp7 = (Texture2D)Resources.Load("2DImages/help/helptext7", typeof(Texture2D));
 			
 			m_guiHelp[i].texture = imgTemp7;
-			x = imgTemp.width / fRateX;
+			x = imgTemp7.width / fRateX;
 			rt = m_guiHelp[i].pixelInset;
 			rt.width = x;
 			m_guiHelp[i].pixelInset = rt;
-			y = imgTemp.height / fRateY;
+			y = imgTemp7.height / fRateY;
 			rt = m_guiHelp[i].pixelInset;
 			rt.height = y;
 			m_guiHelp[i].pixelInset = rt;

@@ -51,7 +51,7 @@ public class PlayerNameMgr : MonoBehaviour {
 		if(m_Language == 1) //korean
 			m_szPlayerName = "이름을 입력하세요!";
 		else
-			m_szPlayerName = "Please input your name.";
+			m_szPlayerName = "Enter name";
 	}
 	
 	public virtual void Start()

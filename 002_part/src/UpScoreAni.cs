@@ -67,7 +67,7 @@ public class UpScoreAni : MonoBehaviour
 						}
 
 					}
-					else if (m_index <= 0)
+					else if (m_index < 0)
 					{
 						if ((++m_count) >= m_times * 2)
 						{

@@ -141,7 +141,7 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
 			if (Input.s_text != null) text = Input.s_text;
-			if (text.Length > maxLength && Input.s_text != null) text = text.Substring(0, maxLength);
+			if (text.Length > maxLength) text = text.Substring(0, maxLength);
 			lastTextField = text;
 			return text;
 		}
