@@ -307,7 +307,7 @@ namespace UnityEngine
 		public static void HoldKey(KeyCode key) { s_keys.Add(key); }
 		/// <summary>Text typed into the text field: its content becomes this.</summary>
 		public static void Type(string text) { s_text = text; }
-		internal static void EndFrame() { s_prevHeld = s_held; s_prevKeys = new HashSet<KeyCode>(s_keys); s_keys.Clear(); }
+		internal static void EndFrame() { s_prevHeld = s_held; s_prevKeys.Clear(); s_prevKeys.UnionWith(s_keys); s_keys.Clear(); }
 		internal static void Clear() { s_mouse = Vector3.zero; s_held = s_prevHeld = false; s_keys.Clear(); s_prevKeys.Clear(); s_text = null; }
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
