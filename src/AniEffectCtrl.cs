@@ -85,7 +85,7 @@ public class AniEffectCtrl: MonoBehaviour {
 		m_nCycle = 0;
 		m_bInc = true;
 		
-		m_fImgScale = m_fImgScale / ((float)Screen.height / 480.0f);
+		m_fImgScale = m_fImgScale / (Screen.height / 480.0f);
 		m_fImgScale = m_fImgScale / m_imageScale;
 		if (m_EffectType == TYPE_PUSH_DUST) {
 			m_cycleCount = 3;

@@ -64,9 +64,9 @@ public class FirstObjectCtrl : MonoBehaviour
                         m_index = 1;
                         m_bInc = true;
                     }
-                    else if (m_index >= (int)m_nMaterials)
+                    else if (m_index >= m_nMaterials)
                     {
-                        m_index = (int)m_nMaterials - 1;
+                        m_index = m_nMaterials - 1;
                         m_bInc = false;
                     }
 

@@ -134,7 +134,7 @@ public class G1Manager : MonoBehaviour
 			{
 				GameObject	obj;
 				obj = hit.collider.gameObject;
-				G1CircleCtrl   p = (G1CircleCtrl)obj.GetComponent<G1CircleCtrl>();
+				G1CircleCtrl   p = obj.GetComponent<G1CircleCtrl>();
 				p.TouchCircle();
 				ani_touch(posTouch);
 			}

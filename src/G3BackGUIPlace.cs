@@ -29,8 +29,8 @@ public class G3BackGUIPlace : MonoBehaviour
 		// get width and height of LCD
 		m_wLCD = Screen.width;
 		m_hLCD = Screen.height;
-		m_fwRate = (float)(m_wLCD) / 320.0f;
-		m_fhRate = (float)(m_hLCD) / 480.0f;
+		m_fwRate = m_wLCD / 320.0f;
+		m_fhRate = m_hLCD / 480.0f;
 
 		// place the background of the map
 		PlaceBackGround();
@@ -52,7 +52,7 @@ public class G3BackGUIPlace : MonoBehaviour
 		float w, h;
 		Rect rc;
 
-		m_guiBackground.pixelInset = new Rect(0, 0, (float)m_wLCD, (float)m_hLCD);
+		m_guiBackground.pixelInset = new Rect(0, 0, m_wLCD, m_hLCD);
 
 
 		// 下の写真の調整

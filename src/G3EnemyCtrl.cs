@@ -187,7 +187,7 @@ public class G3EnemyCtrl : MonoBehaviour
 	
 	public void set_down(int nWind)
 	{
-		float fx = (float)nWind / 10.0f;
+		float fx = nWind / 10.0f;
 		// 테스트 하면서 곡률을 10분의 1로 맞춤 20130131
 		rigidbody.velocity = new Vector3(fx, -4.5f, 0);	
 		rigidbody.useGravity = true;

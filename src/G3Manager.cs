@@ -242,8 +242,8 @@ public class G3Manager : MonoBehaviour
 		float width, height;
 		
 		rect = m_guiPause.pixelInset;
-		rect.width   *= (float)Screen.width / (float)320;
-		rect.height  *= (float)Screen.height / (float)480;
+		rect.width   *= Screen.width / 320.0f;
+		rect.height  *= Screen.height / 480.0f;
 		
 		m_guiPause.pixelInset = rect;
 		

@@ -52,8 +52,8 @@ public class G4PlaceObjects : MonoBehaviour
 		}
 
 		// get rates of the width and the height
-		w_rate = (float)(W_LCD) / 480.0f;
-		h_rate = (float)(H_LCD) / 320.0f;
+		w_rate = W_LCD / 480.0f;
+		h_rate = H_LCD / 320.0f;
 
 		// adjust the background
 		wtmp = m_guiBg.pixelInset.width * w_rate;

@@ -55,8 +55,8 @@ public class G5PlaceObjects : MonoBehaviour
 		}
 
 		// get rates of the width and the height
-		w_rate = (float)(W_LCD) / 480.0f;
-		h_rate = (float)(H_LCD) / 320.0f;
+		w_rate = W_LCD / 480.0f;
+		h_rate = H_LCD / 320.0f;
 
 
 

@@ -212,10 +212,10 @@ public class MainMenuManager : MonoBehaviour {
 
 	private void place_guis()
 	{
-		float lpo_X = ((float)m_pGame.W_LCD) / 320.0f;
-		float lpo_Y = ((float)m_pGame.H_LCD) / 480.0f;
+		float lpo_X = m_pGame.W_LCD / 320.0f;
+		float lpo_Y = m_pGame.H_LCD / 480.0f;
 
-		m_guiMainBg.pixelInset = new Rect( 0.0f, 0.0f, (float)m_pGame.W_LCD, (float)m_pGame.H_LCD );
+		m_guiMainBg.pixelInset = new Rect( 0.0f, 0.0f, m_pGame.W_LCD, m_pGame.H_LCD );
 
 		Rect logo = m_guiLogo.pixelInset;
 		logo.width = logo.width * lpo_X;

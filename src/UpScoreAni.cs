@@ -30,7 +30,7 @@ public class UpScoreAni : MonoBehaviour
 		place_guis();
 
 		// スタート
-		m_state = (byte)0;
+		m_state = 0;
 	}
 	
 	// Update is called once per frame

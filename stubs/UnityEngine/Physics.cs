@@ -190,7 +190,7 @@ namespace UnityEngine
 		static void Send(Collider self, Collider other, string message, bool trigger)
 		{
 			if (self.m_destroyed || other.m_destroyed) return;
-			object arg = trigger ? (object)other : new Collision { collider = other };
+			object arg = trigger ? other : new Collision { collider = other };
 			Engine.Send(self.gameObject, message, arg, true, false);
 			Rigidbody r = self.attachedRigidbody;
 			if (r != null && r.gameObject != self.gameObject && !r.m_destroyed) Engine.Send(r.gameObject, message, arg, true, false);
