@@ -200,7 +200,7 @@ public class G2Manager : MonoBehaviour
         if (m_state < STATE_GAME_PLAYING)
         {
             float diff = m_curtime - m_steptime;
-            if (m_state == 1)
+            if (m_state == STATE_FADEIN)
             {
                 if (diff > 0.1f)
                 {

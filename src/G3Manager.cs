@@ -317,7 +317,7 @@ public class G3Manager : MonoBehaviour
         }
         else if (m_state < 200)
         {
-            if (m_state == 100)
+            if (m_state == STATE_FADEOUT)
             {
 			}
             else if (m_state == 101)

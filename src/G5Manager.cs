@@ -113,7 +113,7 @@ public class G5Manager : MonoBehaviour
     void SceneFadeAni()
     {
         float diff = m_curtime - m_steptime;
-        if (m_state == 1)
+        if (m_state == STATE_FADEIN)
         {
             if (diff > 0.1f)
             {
